@@ -1,0 +1,49 @@
+using System.Collections;
+using System.Xml;
+
+namespace DropTeamEditor
+{
+	//
+	// Items placed within the overworld that are not part of the path scenario
+	//
+	public class Inventory : PersistentObject
+	{		
+		private ArrayList mItems = new ArrayList();
+
+		public Inventory()
+		{
+		}
+
+		public override void Read(XmlElement rootElement) 
+		{
+			foreach( XmlNode n in rootElement.ChildNodes )
+			{
+				XmlElement element = n as XmlElement;
+
+				// Children that are not elements, or not named Item, are skipped. Items are
+				// appended in document order.
+				if( element != null && element.Name == "Item" )
+				{
+					InventoryItem i = new InventoryItem();
+					i.Read(element);
+
+					mItems.Add(i);
+				}
+			}
+		}		
+
+		public override void Write(XmlElement parent)
+		{
+			// With no items, no Inventory element is written at all.
+			if( mItems.Count > 0 )
+			{
+				XmlElement element = CreateElement(parent, "Inventory");
+
+				foreach( InventoryItem i in mItems )
+					i.Write(element);
+			}
+		}
+
+		public ArrayList Items				{ get { return mItems; } }
+	}	
+}
