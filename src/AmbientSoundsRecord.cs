@@ -255,10 +255,10 @@ namespace DropTeamEditor
 			if(dlg.ShowDialog(this) == DialogResult.OK)
 			{
 				DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)this.mSoundsGrid.MainView;
-				// Only the file name is kept. CheckFilename later resolves it under data\sound, so
-				// C:\x\boom.wav becomes boom.wav.
+				// Only the file name is kept, cut at the last backslash or slash. CheckFilename later
+				// resolves it under data\sound, so C:\x\boom.wav becomes boom.wav.
 				string filename = dlg.FileName;
-				int lastSlash = filename.LastIndexOf("\\");
+				int lastSlash = filename.LastIndexOfAny(new char[] {'\\', '/'});
 				if(lastSlash >= 0)
 				{
 					filename = filename.Substring(lastSlash + 1);

@@ -198,13 +198,14 @@ namespace DropTeamEditor
 
 
         /// <summary>
-        /// A bare name with no backslash resolves under the install's data folder. For example,
-        /// "skyTop.png" becomes InstallPath + "data\skyTop.png".
+        /// A bare name with no backslash resolves under the install's data folder, joined with the
+        /// platform's separator. For example, "skyTop.png" becomes InstallPath + "data/skyTop.png"
+        /// under Mono.
         /// </summary>
         private void LoadImage(string filename, DevExpress.XtraEditors.PictureEdit target)
         {
             if (filename.IndexOf("\\") == -1)
-                filename = DropTeamProcess.Instance.InstallPath + @"data\" + filename;
+                filename = DropTeamProcess.Instance.InstallPath + "data" + System.IO.Path.DirectorySeparatorChar + filename;
 
             // Falls back to the .jpg of the same name. Replace acts on every ".png" in the path,
             // not only the extension.

@@ -2,7 +2,7 @@ using System;
 
 namespace DropTeamEditor
 {
-    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple=false)]
+    [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple=false)]
     public class Filename : System.Attribute
     {
         public Filename(bool isFilename)

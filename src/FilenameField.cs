@@ -59,7 +59,7 @@ namespace DropTeamEditor
             {
                 if (FilenameField.mBadImage == null)
                 {
-                    string imagePath = AppDomain.CurrentDomain.BaseDirectory + @"\BadImage.bmp";
+                    string imagePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BadImage.bmp");
                     FilenameField.mBadImage = Image.FromFile(imagePath);
                 }
                 return(FilenameField.mBadImage);
@@ -114,7 +114,8 @@ namespace DropTeamEditor
 
         /// <summary>
         /// Browsing starts in the install's data folder. Only the file name is kept, so LoadImage
-        /// resolves it back under data\. For example, C:\Game\data\sky.png becomes sky.png.
+        /// resolves it back under data. For example, C:\Game\data\sky.png or /game/data/sky.png
+        /// becomes sky.png.
         /// </summary>
         private void HandleButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
@@ -125,8 +126,8 @@ namespace DropTeamEditor
             if (dialog.ShowDialog(this.FindForm()) == DialogResult.OK)
             {
                 String filename = dialog.FileName;
-                if (filename.IndexOf("\\") > 0)
-                    filename = filename.Substring(filename.LastIndexOf("\\") + 1);
+                if (filename.IndexOfAny(new char[] {'\\', '/'}) >= 0)
+                    filename = filename.Substring(filename.LastIndexOfAny(new char[] {'\\', '/'}) + 1);
                 // Setting the text raises EditValueChanged, which refreshes the preview when a
                 // PictureEdit is attached.
                 mEditor.Text = filename;
@@ -145,7 +146,7 @@ namespace DropTeamEditor
         private void LoadImage(string filename, DevExpress.XtraEditors.PictureEdit target)
         {
             if (filename.IndexOf("\\") == -1)
-                filename = DropTeamProcess.Instance.InstallPath + @"data\" + filename;
+                filename = DropTeamProcess.Instance.InstallPath + "data" + System.IO.Path.DirectorySeparatorChar + filename;
 
             
             Image image = null;
@@ -157,7 +158,7 @@ namespace DropTeamEditor
             {
                 if (FilenameField.mBadImage == null)
                 {
-                    filename = AppDomain.CurrentDomain.BaseDirectory + @"\BadImage.bmp";
+                    filename = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BadImage.bmp");
                     FilenameField.mBadImage = Image.FromFile(filename);
                 }
                 image = FilenameField.mBadImage;

@@ -6,7 +6,7 @@ namespace DropTeamEditor
     /// Display name for a field. A field may carry at most one, and the setter allows replacing it
     /// after construction.
     /// </summary>
-    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple=false)]
+    [System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple=false)]
     public class FriendlyName : System.Attribute
     {
         private string mFriendlyName = null;

@@ -366,9 +366,9 @@ namespace DropTeamEditor {
             if (dlg.ShowDialog(this) == DialogResult.OK) {
                 GridView view = (GridView)mGrid.MainView;
                 string s = dlg.FileName;
-                // Only the file name is kept: "..\\data\\smoke.png" becomes "smoke.png". A file
-                // picked outside the data folder loses its directory.
-                int i = s.LastIndexOf("\\");
+                // Only the file name is kept: "..\\data\\smoke.png" or "../data/smoke.png" becomes
+                // "smoke.png". A file picked outside the data folder loses its directory.
+                int i = s.LastIndexOfAny(new char[] {'\\', '/'});
                 if (i >= 0) s = s.Substring(i+1);
                 // This sets the open cell editor's value; the grid posts it to the row when
                 // editing ends.

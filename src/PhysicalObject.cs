@@ -26,7 +26,7 @@ namespace DropTeamEditor {
             string[] files = Directory.GetFiles(DropTeamProcess.Instance.InstallPath + "data", "*.physicalobjectgroup");
             foreach (string file in files) {
                 string f = file;
-                int i = f.LastIndexOf("\\");
+                int i = f.LastIndexOfAny(new char[] {'\\', '/'});
                 if (i > 0) f = f.Substring(i+1);
                 string n = GetPhysicalObjectName(f);
                 if (n != null && n != "") {

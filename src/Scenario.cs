@@ -78,14 +78,15 @@ namespace DropTeamEditor
 		}
 		
 		/// <summary>
-		/// Keeps only the part after the last backslash, e.g. "C:\maps\map1.xml" gives "map1.xml".
+		/// Keeps only the part after the last backslash or slash, e.g. "C:\maps\map1.xml" or
+		/// "/maps/map1.xml" gives "map1.xml".
 		/// Save writes to the data folder under the install path using this name, whatever folder
 		/// the file was loaded from.
 		/// </summary>
 		public Scenario(string filename)
 		{
 			mFilename = filename;
-			int index = mFilename.LastIndexOf("\\");
+			int index = mFilename.LastIndexOfAny(new char[] {'\\', '/'});
 			if(index >= 0)
 				mFilename = mFilename.Substring(index+1);
 			

@@ -54,6 +54,8 @@ namespace DropTeamEditor
             mapping[this.gridView1.Name] = typeof(Trees);
             mapping[this.gridView2.Name] = typeof(Vec3);
             this.gridView1.GridControl.Tag = mapping;
+            this.gridView1.ValidatingEditor += new BaseContainerValidateEditorEventHandler(MainForm.Instance.HandleValidatingEditor);
+            this.gridView2.ValidatingEditor += new BaseContainerValidateEditorEventHandler(MainForm.Instance.HandleValidatingEditor);
 
             this.mTreesTable = new DataTable( "Trees");
             this.mTreesTable.Columns.Add("ID", typeof(int));

@@ -1,0 +1,602 @@
+// Stand-in for the DevExpress grid, which no package registry serves. A GridControl shows its
+// views in plain DataGridViews bound through BindingSources: the main view over DataSource and
+// DataMember, and each level of LevelTree, under its caption, over the child rows of the main
+// view's focused row.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+	public class GridLevelNode
+	{
+		public BaseView LevelTemplate { get; set; }
+
+		public string RelationName { get; set; }
+	}
+
+	public class GridLevelTree
+	{
+		private List<GridLevelNode> mNodes = new List<GridLevelNode>();
+
+		public List<GridLevelNode> Nodes
+		{
+			get { return mNodes; }
+		}
+	}
+
+	public class ControlNavigator
+	{
+		public string Name { get; set; }
+	}
+
+	public class GridControl : Panel, ISupportInitialize
+	{
+		private object mDataSource;
+		private string mDataMember = "";
+		private List<BaseView> mViewCollection = new List<BaseView>();
+		private List<RepositoryItem> mRepositoryItems = new List<RepositoryItem>();
+		private GridLevelTree mLevelTree = new GridLevelTree();
+		private ControlNavigator mEmbeddedNavigator = new ControlNavigator();
+		private int mUpdateCount;
+
+		public BaseView MainView { get; set; }
+
+		public List<BaseView> ViewCollection
+		{
+			get { return mViewCollection; }
+		}
+
+		public List<RepositoryItem> RepositoryItems
+		{
+			get { return mRepositoryItems; }
+		}
+
+		public GridLevelTree LevelTree
+		{
+			get { return mLevelTree; }
+		}
+
+		public ControlNavigator EmbeddedNavigator
+		{
+			get { return mEmbeddedNavigator; }
+		}
+
+		public object DataSource
+		{
+			get { return mDataSource; }
+			set
+			{
+				mDataSource = value;
+				Bind();
+			}
+		}
+
+		public string DataMember
+		{
+			get { return mDataMember; }
+			set
+			{
+				mDataMember = value;
+				Bind();
+			}
+		}
+
+		/// <summary>
+		/// The view whose grid has the keyboard focus, else the main view.
+		/// </summary>
+		public BaseView FocusedView
+		{
+			get
+			{
+				foreach(BaseView view in mViewCollection)
+				{
+					if(((GridView)view).Grid.ContainsFocus)
+						return view;
+				}
+				return MainView;
+			}
+		}
+
+		internal bool IsUpdating
+		{
+			get { return mUpdateCount > 0; }
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
+		public void BeginUpdate()
+		{
+			mUpdateCount++;
+		}
+
+		/// <summary>
+		/// Rows deleted since BeginUpdate go now, so the row handles stay valid until then.
+		/// </summary>
+		public void EndUpdate()
+		{
+			mUpdateCount--;
+			if(mUpdateCount == 0)
+			{
+				foreach(BaseView view in mViewCollection)
+					((GridView)view).RemoveDeletedRows();
+			}
+		}
+
+		public void RefreshDataSource()
+		{
+			foreach(BaseView view in mViewCollection)
+				((GridView)view).RefreshData();
+		}
+
+		/// <summary>
+		/// Lays out the main view, and under it one column per level with the level's caption.
+		/// </summary>
+		private void Bind()
+		{
+			if(mDataSource == null || MainView == null)
+				return;
+
+			Controls.Clear();
+			GridView mainView = (GridView)MainView;
+			BindingSource master = new BindingSource(mDataSource, mDataMember);
+			mainView.Bind(master, null);
+			if(mLevelTree.Nodes.Count == 0)
+			{
+				mainView.Grid.Dock = DockStyle.Fill;
+				Controls.Add(mainView.Grid);
+				return;
+			}
+
+			TableLayoutPanel layout = new TableLayoutPanel();
+			layout.Dock = DockStyle.Fill;
+			layout.ColumnCount = mLevelTree.Nodes.Count;
+			layout.RowCount = 2;
+			layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+			layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+			mainView.Grid.Dock = DockStyle.Fill;
+			layout.Controls.Add(mainView.Grid, 0, 0);
+			layout.SetColumnSpan(mainView.Grid, mLevelTree.Nodes.Count);
+			for(int i = 0; i < mLevelTree.Nodes.Count; i++)
+			{
+				GridLevelNode node = mLevelTree.Nodes[i];
+				GridView detailView = (GridView)node.LevelTemplate;
+				layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / mLevelTree.Nodes.Count));
+				detailView.Bind(new BindingSource(master, node.RelationName), mainView);
+
+				Panel panel = new Panel();
+				panel.Dock = DockStyle.Fill;
+				detailView.Grid.Dock = DockStyle.Fill;
+				panel.Controls.Add(detailView.Grid);
+				Label caption = new Label();
+				caption.Text = detailView.ViewCaption;
+				caption.Dock = DockStyle.Top;
+				caption.Height = 16;
+				panel.Controls.Add(caption);
+				layout.Controls.Add(panel, i, 1);
+			}
+			Controls.Add(layout);
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Blending
+{
+	public class XtraGridBlending : Component
+	{
+		public GridControl GridControl { get; set; }
+	}
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+	public class GridColumn
+	{
+		private FormatInfo mDisplayFormat = new FormatInfo();
+		private int mWidth = 75;
+
+		public string Caption { get; set; }
+
+		public string FieldName { get; set; }
+
+		public string Name { get; set; }
+
+		public bool Visible { get; set; }
+
+		public int VisibleIndex { get; set; }
+
+		public int Width
+		{
+			get { return mWidth; }
+			set { mWidth = value; }
+		}
+
+		public RepositoryItem ColumnEdit { get; set; }
+
+		public FormatInfo DisplayFormat
+		{
+			get { return mDisplayFormat; }
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+	public class BaseView : Component
+	{
+	}
+
+	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+	public class CellValueChangedEventArgs : EventArgs
+	{
+		private int mRowHandle;
+		private GridColumn mColumn;
+		private object mValue;
+
+		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
+		{
+			mRowHandle = rowHandle;
+			mColumn = column;
+			mValue = value;
+		}
+
+		public int RowHandle
+		{
+			get { return mRowHandle; }
+		}
+
+		public GridColumn Column
+		{
+			get { return mColumn; }
+		}
+
+		public object Value
+		{
+			get { return mValue; }
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public enum NewItemRowPosition { None, Bottom }
+
+	public class GridOptionsView
+	{
+		private bool mColumnAutoWidth = true;
+
+		public NewItemRowPosition NewItemRowPosition { get; set; }
+
+		public bool ShowGroupPanel { get; set; }
+
+		public bool ColumnAutoWidth
+		{
+			get { return mColumnAutoWidth; }
+			set { mColumnAutoWidth = value; }
+		}
+	}
+
+	public class GridOptionsDetail
+	{
+		public bool AllowExpandEmptyDetails { get; set; }
+	}
+
+	public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
+
+	public class InitNewRowEventArgs : EventArgs
+	{
+		private int mRowHandle;
+
+		public InitNewRowEventArgs(int rowHandle)
+		{
+			mRowHandle = rowHandle;
+		}
+
+		public int RowHandle
+		{
+			get { return mRowHandle; }
+		}
+	}
+
+	/// <summary>
+	/// A view of rows in a DataGridView. A row handle is the row's index in the view; the new-item
+	/// row at the bottom has no row behind it until the user starts it.
+	/// </summary>
+	public class GridView : BaseView, ISupportInitialize
+	{
+		private DataGridView mGrid = new DataGridView();
+		private BindingSource mBindingSource;
+		private List<GridColumn> mColumns = new List<GridColumn>();
+		private GridOptionsView mOptionsView = new GridOptionsView();
+		private GridOptionsDetail mOptionsDetail = new GridOptionsDetail();
+		private GridView mParentView;
+		private ArrayList mDeletedRows = new ArrayList();
+
+		public GridView()
+		{
+			mGrid.AutoGenerateColumns = false;
+			mGrid.AllowUserToDeleteRows = false;
+			mGrid.UserAddedRow += new DataGridViewRowEventHandler(HandleUserAddedRow);
+			mGrid.CellValidating += new DataGridViewCellValidatingEventHandler(HandleCellValidating);
+			mGrid.CellValueChanged += new DataGridViewCellEventHandler(HandleCellValueChanged);
+			mGrid.CellContentClick += new DataGridViewCellEventHandler(HandleCellContentClick);
+			mGrid.DataError += new DataGridViewDataErrorEventHandler(HandleDataError);
+			mGrid.KeyUp += new KeyEventHandler(HandleKeyUp);
+		}
+
+		public event InitNewRowEventHandler InitNewRow;
+		public event CellValueChangedEventHandler CellValueChanged;
+		public event BaseContainerValidateEditorEventHandler ValidatingEditor;
+		public event KeyEventHandler KeyUp;
+
+		public string Name { get; set; }
+
+		public GridControl GridControl { get; set; }
+
+		public string ViewCaption { get; set; }
+
+		public int ColumnPanelRowHeight { get; set; }
+
+		public List<GridColumn> Columns
+		{
+			get { return mColumns; }
+		}
+
+		public GridOptionsView OptionsView
+		{
+			get { return mOptionsView; }
+		}
+
+		public GridOptionsDetail OptionsDetail
+		{
+			get { return mOptionsDetail; }
+		}
+
+		/// <summary>
+		/// The main view, for a view that shows a level of it.
+		/// </summary>
+		public BaseView ParentView
+		{
+			get { return mParentView; }
+		}
+
+		/// <summary>
+		/// The parent view's row whose child rows this view shows.
+		/// </summary>
+		public int SourceRowHandle
+		{
+			get { return mParentView.mBindingSource.Position; }
+		}
+
+		public int FocusedRowHandle
+		{
+			get { return mGrid.CurrentCell == null ? -1 : mGrid.CurrentCell.RowIndex; }
+		}
+
+		public GridColumn FocusedColumn
+		{
+			get { return mGrid.CurrentCell == null ? null : (GridColumn)mGrid.Columns[mGrid.CurrentCell.ColumnIndex].Tag; }
+		}
+
+		/// <summary>
+		/// Puts the value into the focused cell as if it had been typed there, and commits it.
+		/// </summary>
+		public object EditingValue
+		{
+			set
+			{
+				mGrid.BeginEdit(false);
+				if(mGrid.EditingControl != null)
+				{
+					mGrid.EditingControl.Text = Convert.ToString(value);
+					mGrid.NotifyCurrentCellDirty(true);
+				}
+				mGrid.EndEdit();
+			}
+		}
+
+		internal DataGridView Grid
+		{
+			get { return mGrid; }
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
+		public object GetRow(int rowHandle)
+		{
+			if(mBindingSource == null || rowHandle < 0 || rowHandle >= mBindingSource.Count)
+				return null;
+			return mBindingSource[rowHandle];
+		}
+
+		public DataRow GetDataRow(int rowHandle)
+		{
+			DataRowView row = GetRow(rowHandle) as DataRowView;
+			return row == null ? null : row.Row;
+		}
+
+		public int[] GetSelectedRows()
+		{
+			List<int> rows = new List<int>();
+			foreach(DataGridViewCell cell in mGrid.SelectedCells)
+			{
+				if(!rows.Contains(cell.RowIndex) && !mGrid.Rows[cell.RowIndex].IsNewRow)
+					rows.Add(cell.RowIndex);
+			}
+			rows.Sort();
+			return rows.ToArray();
+		}
+
+		/// <summary>
+		/// Between the grid's BeginUpdate and EndUpdate the row is only marked, so the handles of
+		/// the rows after it do not change.
+		/// </summary>
+		public void DeleteRow(int rowHandle)
+		{
+			object row = GetRow(rowHandle);
+			if(row != null)
+				mDeletedRows.Add(row);
+			if(!GridControl.IsUpdating)
+				RemoveDeletedRows();
+		}
+
+		internal void RemoveDeletedRows()
+		{
+			foreach(object row in mDeletedRows)
+				mBindingSource.Remove(row);
+			mDeletedRows.Clear();
+		}
+
+		internal void RefreshData()
+		{
+			if(mBindingSource != null)
+				mBindingSource.ResetBindings(false);
+		}
+
+		/// <summary>
+		/// Shows the rows of the source, one column a visible GridColumn in VisibleIndex order.
+		/// </summary>
+		internal void Bind(BindingSource source, GridView parentView)
+		{
+			mBindingSource = source;
+			mParentView = parentView;
+			mGrid.AllowUserToAddRows = mOptionsView.NewItemRowPosition == NewItemRowPosition.Bottom;
+			mGrid.AutoSizeColumnsMode = mOptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+			if(ColumnPanelRowHeight > 0)
+			{
+				mGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+				mGrid.ColumnHeadersHeight = ColumnPanelRowHeight;
+			}
+
+			PropertyDescriptorCollection fields = source.GetItemProperties(null);
+			List<GridColumn> columns = mColumns.FindAll(delegate(GridColumn c) { return c.Visible; });
+			columns.Sort(delegate(GridColumn a, GridColumn b) { return a.VisibleIndex.CompareTo(b.VisibleIndex); });
+			mGrid.Columns.Clear();
+			foreach(GridColumn column in columns)
+			{
+				DataGridViewColumn gridColumn;
+				PropertyDescriptor field = fields.Find(column.FieldName, false);
+				if(column.ColumnEdit is RepositoryItemLookUpEdit)
+				{
+					RepositoryItemLookUpEdit lookUp = (RepositoryItemLookUpEdit)column.ColumnEdit;
+					DataGridViewComboBoxColumn comboColumn = new DataGridViewComboBoxColumn();
+					comboColumn.DataSource = lookUp.DataSource;
+					comboColumn.DisplayMember = lookUp.DisplayMember;
+					comboColumn.ValueMember = lookUp.ValueMember;
+					gridColumn = comboColumn;
+				}
+				else if(field != null && field.PropertyType == typeof(bool))
+					gridColumn = new DataGridViewCheckBoxColumn();
+				else
+					gridColumn = new DataGridViewTextBoxColumn();
+				AddColumn(gridColumn, column);
+
+				if(column.ColumnEdit is RepositoryItemButtonEdit && !(column.ColumnEdit is RepositoryItemLookUpEdit))
+				{
+					foreach(EditorButton editorButton in ((RepositoryItemButtonEdit)column.ColumnEdit).Buttons)
+					{
+						DataGridViewButtonColumn buttonColumn = new DataGridViewButtonColumn();
+						buttonColumn.Text = editorButton.Caption;
+						buttonColumn.UseColumnTextForButtonValue = true;
+						AddColumn(buttonColumn, column);
+						buttonColumn.Width = 28;
+						buttonColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+						buttonColumn.HeaderText = "";
+					}
+				}
+			}
+			mGrid.DataSource = source;
+		}
+
+		private void AddColumn(DataGridViewColumn gridColumn, GridColumn column)
+		{
+			gridColumn.DataPropertyName = column.FieldName;
+			gridColumn.HeaderText = column.Caption;
+			gridColumn.Width = column.Width;
+			gridColumn.Tag = column;
+			mGrid.Columns.Add(gridColumn);
+		}
+
+		private void HandleUserAddedRow(object sender, DataGridViewRowEventArgs e)
+		{
+			if(InitNewRow != null)
+				InitNewRow(this, new InitNewRowEventArgs(mBindingSource.Position));
+		}
+
+		/// <summary>
+		/// Only an edited value is checked. A refused value keeps the editor open and marks the row
+		/// with the error text.
+		/// </summary>
+		private void HandleCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+		{
+			if(ValidatingEditor == null || !mGrid.IsCurrentCellDirty)
+				return;
+
+			BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
+			ValidatingEditor(this, args);
+			e.Cancel = !args.Valid;
+			mGrid.Rows[e.RowIndex].ErrorText = args.Valid ? "" : args.ErrorText;
+		}
+
+		private void HandleCellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			if(CellValueChanged != null && e.RowIndex >= 0)
+				CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, (GridColumn)mGrid.Columns[e.ColumnIndex].Tag, mGrid[e.ColumnIndex, e.RowIndex].Value));
+		}
+
+		/// <summary>
+		/// A cell's button focuses the cell beside it, then raises the repository item's
+		/// ButtonClick.
+		/// </summary>
+		private void HandleCellContentClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if(e.RowIndex < 0 || !(mGrid.Columns[e.ColumnIndex] is DataGridViewButtonColumn))
+				return;
+
+			GridColumn column = (GridColumn)mGrid.Columns[e.ColumnIndex].Tag;
+			int index = e.ColumnIndex;
+			while(mGrid.Columns[index] is DataGridViewButtonColumn)
+				index--;
+			mGrid.Focus();
+			mGrid.CurrentCell = mGrid[index, e.RowIndex];
+			RepositoryItemButtonEdit item = (RepositoryItemButtonEdit)column.ColumnEdit;
+			item.RaiseButtonClick(mGrid, item.Buttons[e.ColumnIndex - index - 1]);
+		}
+
+		/// <summary>
+		/// A look-up value that is not in its list shows as its text, with no error dialog.
+		/// </summary>
+		private void HandleDataError(object sender, DataGridViewDataErrorEventArgs e)
+		{
+			e.ThrowException = false;
+		}
+
+		private void HandleKeyUp(object sender, KeyEventArgs e)
+		{
+			if(KeyUp != null)
+				KeyUp(this, e);
+		}
+	}
+}
