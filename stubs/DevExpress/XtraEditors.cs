@@ -291,7 +291,9 @@ namespace DevExpress.XtraEditors.Repository
 	}
 
 	/// <summary>
-	/// A drop-down of the rows of DataSource: ValueMember is stored, DisplayMember shown.
+	/// A drop-down of the rows of DataSource, a DataTable. The stand-in's grid lists and stores
+	/// the ValueMember of each row (the editor's look-ups show the same field), and adds a value
+	/// that is not in the list, so that it still shows as its text.
 	/// </summary>
 	public class RepositoryItemLookUpEdit : RepositoryItemButtonEdit
 	{

@@ -1,12 +1,13 @@
 // Stand-in for the DevExpress grid, which no package registry serves. A GridControl shows its
-// views in plain DataGridViews bound through BindingSources: the main view over DataSource and
-// DataMember, and each level of LevelTree, under its caption, over the child rows of the main
-// view's focused row.
+// views in plain DataGridViews that the views fill from DataViews: the main view the rows of
+// DataSource and DataMember, and each level of LevelTree, under its caption, the child rows of
+// the main view's focused row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -140,12 +141,12 @@ namespace DevExpress.XtraGrid
 
 		public void RefreshDataSource()
 		{
-			foreach(BaseView view in mViewCollection)
-				((GridView)view).RefreshData();
+			((GridView)MainView).Fill();
 		}
 
 		/// <summary>
-		/// Lays out the main view, and under it one column per level with the level's caption.
+		/// Lays out the main view over the rows of DataSource (a DataTable, or a DataSet and
+		/// DataMember), and under it one column a level with the level's caption.
 		/// </summary>
 		private void Bind()
 		{
@@ -154,10 +155,13 @@ namespace DevExpress.XtraGrid
 
 			Controls.Clear();
 			GridView mainView = (GridView)MainView;
-			BindingSource master = new BindingSource(mDataSource, mDataMember);
-			mainView.Bind(master, null);
+			DataTable table = mDataSource as DataTable;
+			if(table == null)
+				table = ((DataSet)mDataSource).Tables[mDataMember];
 			if(mLevelTree.Nodes.Count == 0)
 			{
+				mainView.Bind(table, null);
+				mainView.Show(table.DefaultView);
 				mainView.Grid.Dock = DockStyle.Fill;
 				Controls.Add(mainView.Grid);
 				return;
@@ -177,7 +181,7 @@ namespace DevExpress.XtraGrid
 				GridLevelNode node = mLevelTree.Nodes[i];
 				GridView detailView = (GridView)node.LevelTemplate;
 				layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / mLevelTree.Nodes.Count));
-				detailView.Bind(new BindingSource(master, node.RelationName), mainView);
+				detailView.Bind(table.ChildRelations[node.RelationName].ChildTable, mainView);
 
 				Panel panel = new Panel();
 				panel.Dock = DockStyle.Fill;
@@ -191,6 +195,8 @@ namespace DevExpress.XtraGrid
 				layout.Controls.Add(panel, i, 1);
 			}
 			Controls.Add(layout);
+			mainView.Bind(table, null);
+			mainView.Show(table.DefaultView);
 		}
 	}
 }
@@ -315,29 +321,37 @@ namespace DevExpress.XtraGrid.Views.Grid
 	}
 
 	/// <summary>
-	/// A view of rows in a DataGridView. A row handle is the row's index in the view; the new-item
-	/// row at the bottom has no row behind it until the user starts it.
+	/// A view of the rows of a DataView in a DataGridView that the view fills itself. A row handle
+	/// is the row's index in the grid. The new-item row at the bottom has no row behind it until a
+	/// value is committed there; then a DataRow is added, InitNewRow is raised, and the value goes
+	/// into it. Each committed cell goes straight into its DataRow.
 	/// </summary>
 	public class GridView : BaseView, ISupportInitialize
 	{
 		private DataGridView mGrid = new DataGridView();
-		private BindingSource mBindingSource;
+		private DataView mView;
 		private List<GridColumn> mColumns = new List<GridColumn>();
 		private GridOptionsView mOptionsView = new GridOptionsView();
 		private GridOptionsDetail mOptionsDetail = new GridOptionsDetail();
 		private GridView mParentView;
 		private ArrayList mDeletedRows = new ArrayList();
+		/// <summary>
+		/// True while the view writes the grid or the rows itself, so that it does not take its
+		/// own changes for the user's.
+		/// </summary>
+		private bool mWriting;
 
 		public GridView()
 		{
-			mGrid.AutoGenerateColumns = false;
+			mGrid.AllowUserToAddRows = false;
 			mGrid.AllowUserToDeleteRows = false;
-			mGrid.UserAddedRow += new DataGridViewRowEventHandler(HandleUserAddedRow);
 			mGrid.CellValidating += new DataGridViewCellValidatingEventHandler(HandleCellValidating);
 			mGrid.CellValueChanged += new DataGridViewCellEventHandler(HandleCellValueChanged);
 			mGrid.CellContentClick += new DataGridViewCellEventHandler(HandleCellContentClick);
+			mGrid.CurrentCellChanged += new EventHandler(HandleCurrentCellChanged);
 			mGrid.DataError += new DataGridViewDataErrorEventHandler(HandleDataError);
 			mGrid.KeyUp += new KeyEventHandler(HandleKeyUp);
+			mGrid.Leave += new EventHandler(HandleLeave);
 		}
 
 		public event InitNewRowEventHandler InitNewRow;
@@ -381,12 +395,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// </summary>
 		public int SourceRowHandle
 		{
-			get { return mParentView.mBindingSource.Position; }
+			get { return mParentView.FocusedRowHandle; }
 		}
 
 		public int FocusedRowHandle
 		{
-			get { return mGrid.CurrentCell == null ? -1 : mGrid.CurrentCell.RowIndex; }
+			get { return mGrid.CurrentCellAddress.Y; }
 		}
 
 		public GridColumn FocusedColumn
@@ -403,10 +417,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				mGrid.BeginEdit(false);
 				if(mGrid.EditingControl != null)
-				{
 					mGrid.EditingControl.Text = Convert.ToString(value);
-					mGrid.NotifyCurrentCellDirty(true);
-				}
 				mGrid.EndEdit();
 			}
 		}
@@ -426,9 +437,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public object GetRow(int rowHandle)
 		{
-			if(mBindingSource == null || rowHandle < 0 || rowHandle >= mBindingSource.Count)
+			if(rowHandle < 0 || rowHandle >= mGrid.Rows.Count)
 				return null;
-			return mBindingSource[rowHandle];
+			return mGrid.Rows[rowHandle].Tag;
 		}
 
 		public DataRow GetDataRow(int rowHandle)
@@ -442,7 +453,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			List<int> rows = new List<int>();
 			foreach(DataGridViewCell cell in mGrid.SelectedCells)
 			{
-				if(!rows.Contains(cell.RowIndex) && !mGrid.Rows[cell.RowIndex].IsNewRow)
+				if(!rows.Contains(cell.RowIndex) && GetRow(cell.RowIndex) != null)
 					rows.Add(cell.RowIndex);
 			}
 			rows.Sort();
@@ -464,25 +475,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		internal void RemoveDeletedRows()
 		{
-			foreach(object row in mDeletedRows)
-				mBindingSource.Remove(row);
+			foreach(DataRowView row in mDeletedRows)
+				row.Delete();
 			mDeletedRows.Clear();
 		}
 
-		internal void RefreshData()
-		{
-			if(mBindingSource != null)
-				mBindingSource.ResetBindings(false);
-		}
-
 		/// <summary>
-		/// Shows the rows of the source, one column a visible GridColumn in VisibleIndex order.
+		/// Makes one grid column a visible GridColumn of the table, in VisibleIndex order.
 		/// </summary>
-		internal void Bind(BindingSource source, GridView parentView)
+		internal void Bind(DataTable table, GridView parentView)
 		{
-			mBindingSource = source;
 			mParentView = parentView;
-			mGrid.AllowUserToAddRows = mOptionsView.NewItemRowPosition == NewItemRowPosition.Bottom;
 			mGrid.AutoSizeColumnsMode = mOptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
 			if(ColumnPanelRowHeight > 0)
 			{
@@ -490,27 +493,26 @@ namespace DevExpress.XtraGrid.Views.Grid
 				mGrid.ColumnHeadersHeight = ColumnPanelRowHeight;
 			}
 
-			PropertyDescriptorCollection fields = source.GetItemProperties(null);
 			List<GridColumn> columns = mColumns.FindAll(delegate(GridColumn c) { return c.Visible; });
 			columns.Sort(delegate(GridColumn a, GridColumn b) { return a.VisibleIndex.CompareTo(b.VisibleIndex); });
 			mGrid.Columns.Clear();
 			foreach(GridColumn column in columns)
 			{
+				DataColumn field = table.Columns[column.FieldName];
 				DataGridViewColumn gridColumn;
-				PropertyDescriptor field = fields.Find(column.FieldName, false);
 				if(column.ColumnEdit is RepositoryItemLookUpEdit)
 				{
 					RepositoryItemLookUpEdit lookUp = (RepositoryItemLookUpEdit)column.ColumnEdit;
 					DataGridViewComboBoxColumn comboColumn = new DataGridViewComboBoxColumn();
-					comboColumn.DataSource = lookUp.DataSource;
-					comboColumn.DisplayMember = lookUp.DisplayMember;
-					comboColumn.ValueMember = lookUp.ValueMember;
+					foreach(DataRow item in ((DataTable)lookUp.DataSource).Rows)
+						comboColumn.Items.Add(item[lookUp.ValueMember]);
 					gridColumn = comboColumn;
 				}
-				else if(field != null && field.PropertyType == typeof(bool))
+				else if(field.DataType == typeof(bool))
 					gridColumn = new DataGridViewCheckBoxColumn();
 				else
 					gridColumn = new DataGridViewTextBoxColumn();
+				gridColumn.ValueType = field.DataType;
 				AddColumn(gridColumn, column);
 
 				if(column.ColumnEdit is RepositoryItemButtonEdit && !(column.ColumnEdit is RepositoryItemLookUpEdit))
@@ -521,28 +523,125 @@ namespace DevExpress.XtraGrid.Views.Grid
 						buttonColumn.Text = editorButton.Caption;
 						buttonColumn.UseColumnTextForButtonValue = true;
 						AddColumn(buttonColumn, column);
-						buttonColumn.Width = 28;
-						buttonColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 						buttonColumn.HeaderText = "";
+						buttonColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+						buttonColumn.Width = 28;
 					}
 				}
 			}
-			mGrid.DataSource = source;
 		}
 
 		private void AddColumn(DataGridViewColumn gridColumn, GridColumn column)
 		{
-			gridColumn.DataPropertyName = column.FieldName;
 			gridColumn.HeaderText = column.Caption;
 			gridColumn.Width = column.Width;
+			gridColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 			gridColumn.Tag = column;
 			mGrid.Columns.Add(gridColumn);
 		}
 
-		private void HandleUserAddedRow(object sender, DataGridViewRowEventArgs e)
+		/// <summary>
+		/// Shows the rows of the view, a null view as no rows, and follows its changes.
+		/// </summary>
+		internal void Show(DataView view)
 		{
-			if(InitNewRow != null)
-				InitNewRow(this, new InitNewRowEventArgs(mBindingSource.Position));
+			if(mView != null)
+				mView.ListChanged -= new ListChangedEventHandler(HandleListChanged);
+			mView = view;
+			if(mView != null)
+				mView.ListChanged += new ListChangedEventHandler(HandleListChanged);
+			Fill();
+		}
+
+		/// <summary>
+		/// Refills the grid from the rows, keeping the focused cell.
+		/// </summary>
+		internal void Fill()
+		{
+			Point focused = mGrid.CurrentCellAddress;
+			mWriting = true;
+			mGrid.Rows.Clear();
+			if(mView != null)
+			{
+				foreach(DataRowView row in mView)
+					AddGridRow(row);
+				if(mOptionsView.NewItemRowPosition == NewItemRowPosition.Bottom)
+					AddGridRow(null);
+			}
+			if(focused.Y >= 0 && focused.Y < mGrid.Rows.Count && focused.X >= 0)
+				mGrid.CurrentCell = mGrid[focused.X, focused.Y];
+			mWriting = false;
+		}
+
+		private void AddGridRow(DataRowView row)
+		{
+			DataGridViewRow gridRow = mGrid.Rows[mGrid.Rows.Add()];
+			gridRow.Tag = row;
+			if(row == null)
+				return;
+			foreach(DataGridViewColumn column in mGrid.Columns)
+			{
+				object value = row[((GridColumn)column.Tag).FieldName];
+				if(column is DataGridViewComboBoxColumn && value != DBNull.Value && !((DataGridViewComboBoxColumn)column).Items.Contains(value))
+					((DataGridViewComboBoxColumn)column).Items.Add(value);
+				if(!(column is DataGridViewButtonColumn))
+					gridRow.Cells[column.Index].Value = value == DBNull.Value ? null : value;
+			}
+		}
+
+		private void HandleListChanged(object sender, ListChangedEventArgs e)
+		{
+			if(!mWriting)
+				Fill();
+		}
+
+		/// <summary>
+		/// Commits a changed cell to its row. A value in the new-item row first adds the row, and a
+		/// new new-item row goes under it.
+		/// </summary>
+		private void HandleCellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			if(mWriting || e.RowIndex < 0)
+				return;
+
+			GridColumn column = (GridColumn)mGrid.Columns[e.ColumnIndex].Tag;
+			object value = mGrid[e.ColumnIndex, e.RowIndex].Value;
+			DataRowView row = (DataRowView)mGrid.Rows[e.RowIndex].Tag;
+			bool isNew = row == null;
+			if(isNew ? Convert.ToString(value) == "" : row[column.FieldName].Equals(value == null ? DBNull.Value : value))
+				return;
+
+			mWriting = true;
+			if(isNew)
+			{
+				row = mView.AddNew();
+				mGrid.Rows[e.RowIndex].Tag = row;
+				if(InitNewRow != null)
+					InitNewRow(this, new InitNewRowEventArgs(e.RowIndex));
+			}
+			row[column.FieldName] = value == null ? DBNull.Value : value;
+			row.EndEdit();
+			if(isNew)
+				AddGridRow(null);
+			mWriting = false;
+
+			if(isNew)
+				HandleCurrentCellChanged(this, EventArgs.Empty);
+			if(CellValueChanged != null)
+				CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, column, value));
+		}
+
+		/// <summary>
+		/// A level's rows follow the main view's focused row.
+		/// </summary>
+		private void HandleCurrentCellChanged(object sender, EventArgs e)
+		{
+			if(mParentView != null || GridControl == null)
+				return;
+
+			DataRowView row = GetRow(FocusedRowHandle) as DataRowView;
+			foreach(GridLevelNode node in GridControl.LevelTree.Nodes)
+				((GridView)node.LevelTemplate).Show(row == null ? null : row.CreateChildView(node.RelationName));
 		}
 
 		/// <summary>
@@ -551,7 +650,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// </summary>
 		private void HandleCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
 		{
-			if(ValidatingEditor == null || !mGrid.IsCurrentCellDirty)
+			if(ValidatingEditor == null || !mGrid.IsCurrentCellInEditMode)
 				return;
 
 			BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
@@ -560,15 +659,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 			mGrid.Rows[e.RowIndex].ErrorText = args.Valid ? "" : args.ErrorText;
 		}
 
-		private void HandleCellValueChanged(object sender, DataGridViewCellEventArgs e)
-		{
-			if(CellValueChanged != null && e.RowIndex >= 0)
-				CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, (GridColumn)mGrid.Columns[e.ColumnIndex].Tag, mGrid[e.ColumnIndex, e.RowIndex].Value));
-		}
-
 		/// <summary>
 		/// A cell's button focuses the cell beside it, then raises the repository item's
-		/// ButtonClick.
+		/// ButtonClick. The mouse is released first, so that another program can take the clicks
+		/// while the handler waits.
 		/// </summary>
 		private void HandleCellContentClick(object sender, DataGridViewCellEventArgs e)
 		{
@@ -579,6 +673,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			int index = e.ColumnIndex;
 			while(mGrid.Columns[index] is DataGridViewButtonColumn)
 				index--;
+			mGrid.Capture = false;
 			mGrid.Focus();
 			mGrid.CurrentCell = mGrid[index, e.RowIndex];
 			RepositoryItemButtonEdit item = (RepositoryItemButtonEdit)column.ColumnEdit;
@@ -586,7 +681,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>
-		/// A look-up value that is not in its list shows as its text, with no error dialog.
+		/// A value that does not convert, or a look-up value that is not in its list, raises no
+		/// error dialog.
 		/// </summary>
 		private void HandleDataError(object sender, DataGridViewDataErrorEventArgs e)
 		{
@@ -597,6 +693,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			if(KeyUp != null)
 				KeyUp(this, e);
+		}
+
+		/// <summary>
+		/// A cell still open when the grid loses the focus is committed.
+		/// </summary>
+		private void HandleLeave(object sender, EventArgs e)
+		{
+			mGrid.EndEdit();
 		}
 	}
 }
