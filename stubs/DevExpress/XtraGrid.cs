@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -150,14 +149,14 @@ namespace DevExpress.XtraGrid
 		/// </summary>
 		private void Bind()
 		{
-			if(mDataSource == null || MainView == null)
+			DataTable table = mDataSource as DataTable;
+			if(mDataSource is DataSet)
+				table = ((DataSet)mDataSource).Tables[mDataMember];
+			if(table == null || MainView == null)
 				return;
 
 			Controls.Clear();
 			GridView mainView = (GridView)MainView;
-			DataTable table = mDataSource as DataTable;
-			if(table == null)
-				table = ((DataSet)mDataSource).Tables[mDataMember];
 			if(mLevelTree.Nodes.Count == 0)
 			{
 				mainView.Bind(table, null);
@@ -343,6 +342,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public GridView()
 		{
+			// A grid of its own binding context is not reset when the form first makes one.
+			mGrid.BindingContext = new BindingContext();
 			mGrid.AllowUserToAddRows = false;
 			mGrid.AllowUserToDeleteRows = false;
 			mGrid.CellValidating += new DataGridViewCellValidatingEventHandler(HandleCellValidating);
@@ -554,34 +555,38 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>
-		/// Refills the grid from the rows, keeping the focused cell.
+		/// Brings the grid in line with the rows: one grid row a row, then the new-item row. The
+		/// grid rows are kept and written over, so the focused cell stays where it was; new ones
+		/// are filled before they are added.
 		/// </summary>
 		internal void Fill()
 		{
-			Point focused = mGrid.CurrentCellAddress;
+			int count = mView == null ? 0 : mView.Count + (mOptionsView.NewItemRowPosition == NewItemRowPosition.Bottom ? 1 : 0);
 			mWriting = true;
-			mGrid.Rows.Clear();
-			if(mView != null)
+			while(mGrid.Rows.Count > count)
+				mGrid.Rows.RemoveAt(mGrid.Rows.Count - 1);
+			for(int i = 0; i < count; i++)
 			{
-				foreach(DataRowView row in mView)
-					AddGridRow(row);
-				if(mOptionsView.NewItemRowPosition == NewItemRowPosition.Bottom)
-					AddGridRow(null);
+				DataRowView row = i < mView.Count ? mView[i] : null;
+				if(i < mGrid.Rows.Count)
+				{
+					FillRow(mGrid.Rows[i], row);
+					continue;
+				}
+				DataGridViewRow gridRow = new DataGridViewRow();
+				gridRow.CreateCells(mGrid);
+				FillRow(gridRow, row);
+				mGrid.Rows.Add(gridRow);
 			}
-			if(focused.Y >= 0 && focused.Y < mGrid.Rows.Count && focused.X >= 0)
-				mGrid.CurrentCell = mGrid[focused.X, focused.Y];
 			mWriting = false;
 		}
 
-		private void AddGridRow(DataRowView row)
+		private void FillRow(DataGridViewRow gridRow, DataRowView row)
 		{
-			DataGridViewRow gridRow = mGrid.Rows[mGrid.Rows.Add()];
 			gridRow.Tag = row;
-			if(row == null)
-				return;
 			foreach(DataGridViewColumn column in mGrid.Columns)
 			{
-				object value = row[((GridColumn)column.Tag).FieldName];
+				object value = row == null ? DBNull.Value : row[((GridColumn)column.Tag).FieldName];
 				if(column is DataGridViewComboBoxColumn && value != DBNull.Value && !((DataGridViewComboBoxColumn)column).Items.Contains(value))
 					((DataGridViewComboBoxColumn)column).Items.Add(value);
 				if(!(column is DataGridViewButtonColumn))
@@ -621,9 +626,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 			row[column.FieldName] = value == null ? DBNull.Value : value;
 			row.EndEdit();
-			if(isNew)
-				AddGridRow(null);
-			mWriting = false;
+			Fill();
 
 			if(isNew)
 				HandleCurrentCellChanged(this, EventArgs.Empty);
@@ -700,7 +703,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// </summary>
 		private void HandleLeave(object sender, EventArgs e)
 		{
-			mGrid.EndEdit();
+			mGrid.EndEdit(DataGridViewDataErrorContexts.LeaveControl);
 		}
 	}
 }
