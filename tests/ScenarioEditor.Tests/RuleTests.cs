@@ -98,6 +98,15 @@ namespace ScenarioEditor.Tests
 			Assert.Equal("", probe.Check("C:\\maps\\wind.wav"));
 			Assert.Equal("", probe.Check("/maps/intro.png"));
 			Assert.Contains("'intro.wav' is not found", probe.Check("intro.wav"));
+			Assert.Contains("Bunker.physicalobjectgroup=Bunker", FileNames());
+		}
+
+		private static string FileNames()
+		{
+			string names = "";
+			foreach(System.Data.DataRow row in PhysicalObject.GetPhysicalObjectFiles().Rows)
+				names += row["Filename"] + "=" + row["Name"] + ";";
+			return names;
 		}
 	}
 }
