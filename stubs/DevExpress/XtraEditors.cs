@@ -100,6 +100,7 @@ namespace DevExpress.XtraEditors
 				button.Text = editorButton.Caption;
 				button.Tag = editorButton;
 				button.Width = 24;
+				button.Font = new Font(button.Font.FontFamily, 7);
 				button.Dock = DockStyle.Right;
 				button.Click += new EventHandler(HandleButtonClick);
 				Controls.Add(button);
