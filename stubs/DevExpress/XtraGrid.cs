@@ -157,44 +157,40 @@ namespace DevExpress.XtraGrid
 
 			Controls.Clear();
 			GridView mainView = (GridView)MainView;
-			if(mLevelTree.Nodes.Count == 0)
-			{
-				mainView.Bind(table, null);
-				mainView.Show(table.DefaultView);
-				mainView.Grid.Dock = DockStyle.Fill;
-				Controls.Add(mainView.Grid);
-				return;
-			}
-
-			TableLayoutPanel layout = new TableLayoutPanel();
-			layout.Dock = DockStyle.Fill;
-			layout.ColumnCount = mLevelTree.Nodes.Count;
-			layout.RowCount = 2;
-			layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
-			layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
-			mainView.Grid.Dock = DockStyle.Fill;
-			layout.Controls.Add(mainView.Grid, 0, 0);
-			layout.SetColumnSpan(mainView.Grid, mLevelTree.Nodes.Count);
-			for(int i = 0; i < mLevelTree.Nodes.Count; i++)
-			{
-				GridLevelNode node = mLevelTree.Nodes[i];
-				GridView detailView = (GridView)node.LevelTemplate;
-				layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / mLevelTree.Nodes.Count));
-				detailView.Bind(table.ChildRelations[node.RelationName].ChildTable, mainView);
-
-				Panel panel = new Panel();
-				panel.Dock = DockStyle.Fill;
-				detailView.Grid.Dock = DockStyle.Fill;
-				panel.Controls.Add(detailView.Grid);
-				Label caption = new Label();
-				caption.Text = detailView.ViewCaption;
-				caption.Dock = DockStyle.Top;
-				caption.Height = 16;
-				panel.Controls.Add(caption);
-				layout.Controls.Add(panel, i, 1);
-			}
-			Controls.Add(layout);
 			mainView.Bind(table, null);
+			mainView.Grid.Dock = DockStyle.Fill;
+			Control content = mainView.Grid;
+			if(mLevelTree.Nodes.Count > 0)
+			{
+				TableLayoutPanel layout = new TableLayoutPanel();
+				layout.Dock = DockStyle.Fill;
+				layout.ColumnCount = mLevelTree.Nodes.Count;
+				layout.RowCount = 2;
+				layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+				layout.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+				layout.Controls.Add(mainView.Grid, 0, 0);
+				layout.SetColumnSpan(mainView.Grid, mLevelTree.Nodes.Count);
+				for(int i = 0; i < mLevelTree.Nodes.Count; i++)
+				{
+					GridLevelNode node = mLevelTree.Nodes[i];
+					GridView detailView = (GridView)node.LevelTemplate;
+					layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / mLevelTree.Nodes.Count));
+					detailView.Bind(table.ChildRelations[node.RelationName].ChildTable, mainView);
+
+					Panel panel = new Panel();
+					panel.Dock = DockStyle.Fill;
+					detailView.Grid.Dock = DockStyle.Fill;
+					panel.Controls.Add(detailView.Grid);
+					Label caption = new Label();
+					caption.Text = detailView.ViewCaption;
+					caption.Dock = DockStyle.Top;
+					caption.Height = 16;
+					panel.Controls.Add(caption);
+					layout.Controls.Add(panel, i, 1);
+				}
+				content = layout;
+			}
+			Controls.Add(content);
 			mainView.Show(table.DefaultView);
 		}
 	}
