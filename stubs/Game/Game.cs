@@ -87,7 +87,7 @@ namespace GameStandIn
 					break;
 				case "PositionObject":
 					mark = FindMark(fields[1], fields[2]);
-					if(mark != null)
+					if(mark != null && ParseLocation(fields[3]) != null)
 						mark.Location = ParseLocation(fields[3]);
 					break;
 				case "DeletePhysicalObject":
@@ -104,7 +104,8 @@ namespace GameStandIn
 			Mark mark = new Mark();
 			mark.Filename = filename;
 			mark.Location = ParseLocation(location);
-			mMarks.Add(mark);
+			if(mark.Location != null)
+				mMarks.Add(mark);
 		}
 
 		/// <summary>
@@ -113,6 +114,8 @@ namespace GameStandIn
 		private Mark FindMark(string filename, string location)
 		{
 			float[] wanted = ParseLocation(location);
+			if(wanted == null)
+				return null;
 			foreach(Mark mark in mMarks)
 			{
 				if(mark.Filename == filename && mark.Location[0] == wanted[0] && mark.Location[1] == wanted[1] && mark.Location[2] == wanted[2])
@@ -121,10 +124,16 @@ namespace GameStandIn
 			return null;
 		}
 
+		/// <summary>
+		/// Null for text that is not three numbers, such as the empty location of a new row.
+		/// </summary>
 		private static float[] ParseLocation(string text)
 		{
 			string[] parts = text.Split(',');
-			return new float[] { float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]) };
+			float[] location = new float[3];
+			if(parts.Length != 3 || !float.TryParse(parts[0], out location[0]) || !float.TryParse(parts[1], out location[1]) || !float.TryParse(parts[2], out location[2]))
+				return null;
+			return location;
 		}
 
 		/// <summary>
