@@ -75,6 +75,7 @@ namespace GameStandIn
 		{
 			string[] fields = line.Split('\t');
 			Mark mark;
+			float[] location;
 			switch(fields[0])
 			{
 				case "PickLocation":
@@ -87,8 +88,9 @@ namespace GameStandIn
 					break;
 				case "PositionObject":
 					mark = FindMark(fields[1], fields[2]);
-					if(mark != null && ParseLocation(fields[3]) != null)
-						mark.Location = ParseLocation(fields[3]);
+					location = ParseLocation(fields[3]);
+					if(mark != null && location != null)
+						mark.Location = location;
 					break;
 				case "DeletePhysicalObject":
 					mark = FindMark(fields[1], fields[2]);

@@ -31,7 +31,7 @@ namespace ScenarioEditor.Tests
 		{
 			if(mMainForm == null)
 				mMainForm = new MainForm();
-			File.WriteAllText(DataPath(name), text ?? File.ReadAllText(DataPath("Valley.xml")));
+			File.WriteAllText(DataPath(name), text ?? Sample());
 			return new Scenario(DataPath(name));
 		}
 
