@@ -74,6 +74,13 @@ namespace DevExpress.XtraEditors
 			mTextBox.AcceptsReturn = true;
 			mTextBox.ScrollBars = ScrollBars.Vertical;
 		}
+
+		// The memo gives its line breaks as "\r\n", whatever the platform's text box inserts.
+		public override string Text
+		{
+			get { return string.Join("\r\n", mTextBox.Lines); }
+			set { mTextBox.Text = value; }
+		}
 	}
 
 	/// <summary>

@@ -21,7 +21,7 @@ namespace ScenarioEditor.Tests
 		{
 			Scenario scenario = TestSupport.Open("Description.xml");
 			ScenarioDescriptionRecord form = Show(new ScenarioDescriptionRecord());
-			TestSupport.Find<MemoEdit>(form).Text = "Line one\r\nLine two";
+			TestSupport.Find<MemoEdit>(form).Text = "Line one\nLine two";
 			TestSupport.FindAll<TextEdit>(form).Find(delegate(TextEdit t) { return !(t is MemoEdit); }).Text = "Renamed";
 			TestSupport.Click(form, "OK");
 
