@@ -267,6 +267,7 @@ namespace DropTeamEditor
 				// text.
 				view.EditingValue = filename;
 			}
+			dlg.Dispose();
 		}
 
 		/// <summary>

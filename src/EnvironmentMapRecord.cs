@@ -224,6 +224,9 @@ namespace DropTeamEditor
                 // than keeping the previous picture.
                 image = FilenameField.BadImage;
             }
+            // The previous preview is released, unless it is the shared placeholder.
+            if (target.Image != null && target.Image != FilenameField.BadImage)
+                target.Image.Dispose();
             if (image != null)
                 target.Image = image;
         }

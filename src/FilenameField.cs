@@ -36,11 +36,12 @@ namespace DropTeamEditor
                 return(mPictureEdit);
             }
 
-            // Every non-null assignment subscribes the handler again. The handler always previews
+            // The handler is subscribed once, and only while a control is attached. It previews
             // into whichever control is current.
             set
             {
                 mPictureEdit = value;
+                mEditor.EditValueChanged -= new EventHandler(HandleFilenameChanged);
                 if (mPictureEdit != null)
                 {
                     mEditor.EditValueChanged += new EventHandler(HandleFilenameChanged);
@@ -132,6 +133,7 @@ namespace DropTeamEditor
                 // PictureEdit is attached.
                 mEditor.Text = filename;
             }
+            dialog.Dispose();
         }
 
         private void HandleFilenameChanged(object sender, EventArgs e)
@@ -163,6 +165,9 @@ namespace DropTeamEditor
                 }
                 image = FilenameField.mBadImage;
             }
+            // The previous preview is released, unless it is the shared placeholder.
+            if (target.Image != null && target.Image != FilenameField.mBadImage)
+                target.Image.Dispose();
             if (image != null)
                 target.Image = image;
         }

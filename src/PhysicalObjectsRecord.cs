@@ -45,6 +45,12 @@ namespace DropTeamEditor
 		/// </summary>
 		private Hashtable mOriginalPositions = new Hashtable();
 
+		/// <summary>
+		/// Maps each loaded DataRow to its object's filename and location in the scenario, so that
+		/// a reload can carry over the location the game last received for that object.
+		/// </summary>
+		private Hashtable mLoadedPositions = new Hashtable();
+
 		public PhysicalObjectsRecord()
 		{
 			//
@@ -88,9 +94,15 @@ namespace DropTeamEditor
 
 		private void LoadData()
 		{
-			// Both are cleared together, so no row from an earlier load stays as a key.
+			// The game keeps the objects where it last put them, also when the edits are dropped.
+			Hashtable gamePositions = new Hashtable();
+			foreach ( DataRow row in mLoadedPositions.Keys )
+				gamePositions[ mLoadedPositions[ row ] ] = mOriginalPositions[ row ];
+
+			// All are cleared together, so no row from an earlier load stays as a key.
 			mDataTable.Rows.Clear();
 			mOriginalPositions.Clear();
+			mLoadedPositions.Clear();
 
 			foreach ( PhysicalObject o in Scenario.CurrentScenario.PhysicalObjects )
 			{
@@ -103,7 +115,9 @@ namespace DropTeamEditor
 				// Loaded objects already exist in the game, so their first location change moves
 				// them instead of creating them.
 				row["IsNew"] = false;
-				mOriginalPositions[row] = o.Location.ToString();
+				string loaded = o.Filename + "\t" + o.Location;
+				mLoadedPositions[row] = loaded;
+				mOriginalPositions[row] = gamePositions.Contains( loaded ) ? gamePositions[ loaded ] : o.Location.ToString();
 
 				mDataTable.Rows.Add( row );
 			}
@@ -373,6 +387,9 @@ namespace DropTeamEditor
 			if ( e.KeyCode == Keys.Delete && mGrid.FocusedView == mGrid.MainView )
 			{
 				int[] rows = ((GridView)mGrid.MainView).GetSelectedRows();
+				// From the last row up, so that each deletion leaves the handles still to come in place.
+				Array.Sort( rows );
+				Array.Reverse( rows );
 
 				mGrid.BeginUpdate();
 				foreach ( int row in rows )

@@ -19,7 +19,7 @@ namespace DropTeamEditor
 
 		private string mFilename;
 
-		private string mDescription;
+		private string mDescription = "";
 		private string mName;
 		private string mIntroImage;
 
@@ -32,7 +32,7 @@ namespace DropTeamEditor
 
 		private string mUnitTexturePrefix;
 
-		private SkyBox mSkyBox;
+		private SkyBox mSkyBox = new SkyBox();
 
 		private ArrayList mAmbientSounds = new ArrayList();
 		private ArrayList mParticleEmitters = new ArrayList();
@@ -70,7 +70,7 @@ namespace DropTeamEditor
 		private ArrayList mProceduralObjects = new ArrayList();
 
 		/// <summary>
-		/// Becomes current with every field at its default, including a null mSkyBox.
+		/// Becomes current with every field at its default, an empty description and a blank sky box.
 		/// </summary>
 		public Scenario()
 		{

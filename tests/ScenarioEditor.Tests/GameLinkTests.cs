@@ -1,5 +1,8 @@
 using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using DropTeamEditor;
 using Xunit;
 
@@ -19,6 +22,26 @@ namespace ScenarioEditor.Tests
 			"  printf '%s\\n' \"$line\" >> game-commands.txt\n" +
 			"  case \"$line\" in PickLocation*) picks=$((picks+1)); if [ $picks = 1 ]; then echo 12,0,34; else echo; fi;; esac\n" +
 			"done\n";
+
+		/// <summary>
+		/// Moves the sample's crate in Physical Objects, reopens the scenario unsaved as File > Open
+		/// does, and moves it again: the game has it where it was first moved.
+		/// </summary>
+		private static void MoveTheCrateBeforeAndAfterAReload()
+		{
+			TestSupport.Open("Moved.xml");
+			PhysicalObjectsRecord form = new PhysicalObjectsRecord();
+			form.Show();
+			DataGridView grid = TestSupport.Find<DataGridView>(form);
+			GridView view = (GridView)TestSupport.Find<GridControl>(form).MainView;
+			grid.CurrentCell = grid[TestSupport.Column(grid, "Location"), 2];
+			view.EditingValue = "5,0,6";
+			TestSupport.Open("Moved.xml");
+			form.HandleReload();
+			grid.CurrentCell = grid[TestSupport.Column(grid, "Location"), 2];
+			view.EditingValue = "7,0,8";
+			form.Close();
+		}
 
 		[Fact]
 		public void TheGameGetsOneTabSeparatedLinePerCommandOnlyWhileItRuns()
@@ -42,6 +65,7 @@ namespace ScenarioEditor.Tests
 				game.CreateObject("Crate.physicalobjectgroup", "1,0,2");
 				game.PositionObject("Crate.physicalobjectgroup", "1,0,2", "3,0,4");
 				game.DeletePhysicalObject("Crate.physicalobjectgroup", "3,0,4");
+				MoveTheCrateBeforeAndAfterAReload();
 				Assert.Null(game.PickLocation("Escape"));
 			}
 			finally
@@ -55,6 +79,8 @@ namespace ScenarioEditor.Tests
 				"CreateObject\tCrate.physicalobjectgroup\t1,0,2",
 				"PositionObject\tCrate.physicalobjectgroup\t1,0,2\t3,0,4",
 				"DeletePhysicalObject\tCrate.physicalobjectgroup\t3,0,4",
+				"PositionObject\tCrate.physicalobjectgroup\t120,0,80\t5,0,6",
+				"PositionObject\tCrate.physicalobjectgroup\t5,0,6\t7,0,8",
 				"PickLocation\tEscape" }, File.ReadAllLines(path + "game-commands.txt"));
 		}
 	}

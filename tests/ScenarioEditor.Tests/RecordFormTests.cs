@@ -39,11 +39,14 @@ namespace ScenarioEditor.Tests
 		{
 			Scenario scenario = TestSupport.Open("Intro.xml");
 			IntroImageRecord form = Show(new IntroImageRecord());
-			TestSupport.Find<FilenameField>(form).mEditor.Text = "skyTop.png";
+			FilenameField field = TestSupport.Find<FilenameField>(form);
+			field.mEditor.Text = "skyTop.png";
 			System.Drawing.Image preview = TestSupport.Find<PictureEdit>(form).Image;
+			field.PictureEdit = null;
+			field.mEditor.Text = "intro.png";
 			TestSupport.Click(form, "OK");
 
-			Assert.Equal("skyTop.png", scenario.IntroImage);
+			Assert.Equal("intro.png", scenario.IntroImage);
 			Assert.NotNull(preview);
 			Assert.NotSame(FilenameField.BadImage, preview);
 		}

@@ -57,6 +57,12 @@ namespace ScenarioEditor.Tests
 
 			new Scenario(TestSupport.DataPath("RoundTrip.xml")).Save();
 			Assert.Equal(saved, Leaves(TestSupport.DataPath("RoundTrip.xml")));
+
+			XmlDocument doc = new XmlDocument();
+			PersistentObject.mCurrentDocument = doc;
+			XmlElement blank = doc.CreateElement("Scenario");
+			new Scenario().Write(blank);
+			Assert.NotNull(blank["SkyBox"]);
 		}
 
 		[Fact]
@@ -75,6 +81,7 @@ namespace ScenarioEditor.Tests
 		[Fact]
 		public void TheCompletenessCheckPassesTheSampleAndNamesWhatIsMissing()
 		{
+			Assert.Contains("> Sky box front texture (from \"Sky Box\" in the \"World\" group) is blank", new Scenario().IsComplete);
 			Assert.Null(TestSupport.Open("Complete.xml").IsComplete);
 
 			string text = TestSupport.Sample()
