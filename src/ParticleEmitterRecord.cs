@@ -69,22 +69,22 @@ namespace DropTeamEditor {
             mDataTable.Columns.Add("AverageDuration", typeof(float));
             mDataTable.Columns.Add("InitialAlphaFadeRate", typeof(float));
             // Rows follow the scenario list's order, and Save writes them back in table order.
-            foreach (ParticleEmitter p in Scenario.CurrentScenario.ParticleEmitters) {
+            foreach (ParticleEmitter emitter in Scenario.CurrentScenario.ParticleEmitters) {
                 DataRow row = mDataTable.NewRow();
-                row["ParticleFilename"] = p.ParticleFilename;
-                row["InitialDiameter"] = p.InitialDiameter;
-                row["FadeRate"] = p.FadeRate;
-                row["GrowRate"] = p.GrowRate;
-                row["UseRandomInternalTextures"] = p.UseRandomInternalTextures;
-                row["EmissionDirection"] = p.EmissionDirection.ToString();
-                row["Spread"] = p.Spread;
-                row["EmissionRate"] = p.EmissionRate;
-                row["EmissionSpeed"] = p.EmissionSpeed;
-                row["Position"] = p.Position.ToString();
-                row["PositionVariance"] = p.PositionVariance;
-                row["AveragePeriod"] = p.AveragePeriod;
-                row["AverageDuration"] = p.AverageDuration;
-                row["InitialAlphaFadeRate"] = p.InitialAlphaFadeRate;
+                row["ParticleFilename"] = emitter.ParticleFilename;
+                row["InitialDiameter"] = emitter.InitialDiameter;
+                row["FadeRate"] = emitter.FadeRate;
+                row["GrowRate"] = emitter.GrowRate;
+                row["UseRandomInternalTextures"] = emitter.UseRandomInternalTextures;
+                row["EmissionDirection"] = emitter.EmissionDirection.ToString();
+                row["Spread"] = emitter.Spread;
+                row["EmissionRate"] = emitter.EmissionRate;
+                row["EmissionSpeed"] = emitter.EmissionSpeed;
+                row["Position"] = emitter.Position.ToString();
+                row["PositionVariance"] = emitter.PositionVariance;
+                row["AveragePeriod"] = emitter.AveragePeriod;
+                row["AverageDuration"] = emitter.AverageDuration;
+                row["InitialAlphaFadeRate"] = emitter.InitialAlphaFadeRate;
                 mDataTable.Rows.Add(row);
             }
             mGrid.DataSource = mDataTable;
@@ -365,30 +365,30 @@ namespace DropTeamEditor {
             dlg.Filter = "Image Files|*.png;*.jpg;*.jpeg;*.bmp;*.tga";
             if (dlg.ShowDialog(this) == DialogResult.OK) {
                 GridView view = (GridView)mGrid.MainView;
-                string s = dlg.FileName;
+                string filename = dlg.FileName;
                 // Only the file name is kept: "..\\data\\smoke.png" or "../data/smoke.png" becomes
                 // "smoke.png". A file picked outside the data folder loses its directory.
-                int i = s.LastIndexOfAny(new char[] {'\\', '/'});
-                if (i >= 0) s = s.Substring(i+1);
+                int lastSlash = filename.LastIndexOfAny(new char[] {'\\', '/'});
+                if (lastSlash >= 0) filename = filename.Substring(lastSlash+1);
                 // This sets the open cell editor's value; the grid posts it to the row when
                 // editing ends.
-                view.EditingValue = s;
+                view.EditingValue = filename;
             }
         }
 
         private void HandlePositionButtonClicked(object sender, ButtonPressedEventArgs e) {
             // A null result means nothing was picked, and the cell is left unchanged.
-            string s = DropTeamProcess.Instance.PickLocation("Click Particle Emitter Location");
-            if (s != null) {
+            string location = DropTeamProcess.Instance.PickLocation("Click Particle Emitter Location");
+            if (location != null) {
                 GridView view = (GridView)mGrid.MainView;
                 // The focused handle may have no DataRow behind it, as on the new-item row, and
                 // then the pick is dropped.
-                DataRow r = view.GetDataRow(view.FocusedRowHandle);
-                if (r != null) {
-                    view.EditingValue = s;
+                DataRow row = view.GetDataRow(view.FocusedRowHandle);
+                if (row != null) {
+                    view.EditingValue = location;
                     // The row is written directly as well, so it holds the value even if the
                     // editor is left without posting.
-                    r[view.FocusedColumn.FieldName] = s;
+                    row[view.FocusedColumn.FieldName] = location;
                 }
             }
         }
@@ -401,22 +401,22 @@ namespace DropTeamEditor {
         public bool Save() {
             Scenario.CurrentScenario.ParticleEmitters.Clear();
             foreach (DataRow row in mDataTable.Rows) {
-                ParticleEmitter p = new ParticleEmitter();
-                p.ParticleFilename = ConvertDBString(row["ParticleFilename"]);
-                p.InitialDiameter = ConvertDBFloat(row["InitialDiameter"]);
-                p.FadeRate = ConvertDBFloat(row["FadeRate"]);
-                p.GrowRate = ConvertDBFloat(row["GrowRate"]);
-                p.UseRandomInternalTextures = ConvertDBBool(row["UseRandomInternalTextures"]);
-                p.EmissionDirection = ConvertDBVec3(row["EmissionDirection"]);
-                p.Spread = ConvertDBFloat(row["Spread"]);
-                p.EmissionRate = ConvertDBFloat(row["EmissionRate"]);
-                p.EmissionSpeed = ConvertDBFloat(row["EmissionSpeed"]);
-                p.Position = ConvertDBVec3(row["Position"]);
-                p.PositionVariance = ConvertDBFloat(row["PositionVariance"]);
-                p.AveragePeriod = ConvertDBFloat(row["AveragePeriod"]);
-                p.AverageDuration = ConvertDBFloat(row["AverageDuration"]);
-                p.InitialAlphaFadeRate = ConvertDBFloat(row["InitialAlphaFadeRate"]);
-                Scenario.CurrentScenario.ParticleEmitters.Add(p);
+                ParticleEmitter emitter = new ParticleEmitter();
+                emitter.ParticleFilename = ConvertDBString(row["ParticleFilename"]);
+                emitter.InitialDiameter = ConvertDBFloat(row["InitialDiameter"]);
+                emitter.FadeRate = ConvertDBFloat(row["FadeRate"]);
+                emitter.GrowRate = ConvertDBFloat(row["GrowRate"]);
+                emitter.UseRandomInternalTextures = ConvertDBBool(row["UseRandomInternalTextures"]);
+                emitter.EmissionDirection = ConvertDBVec3(row["EmissionDirection"]);
+                emitter.Spread = ConvertDBFloat(row["Spread"]);
+                emitter.EmissionRate = ConvertDBFloat(row["EmissionRate"]);
+                emitter.EmissionSpeed = ConvertDBFloat(row["EmissionSpeed"]);
+                emitter.Position = ConvertDBVec3(row["Position"]);
+                emitter.PositionVariance = ConvertDBFloat(row["PositionVariance"]);
+                emitter.AveragePeriod = ConvertDBFloat(row["AveragePeriod"]);
+                emitter.AverageDuration = ConvertDBFloat(row["AverageDuration"]);
+                emitter.InitialAlphaFadeRate = ConvertDBFloat(row["InitialAlphaFadeRate"]);
+                Scenario.CurrentScenario.ParticleEmitters.Add(emitter);
             }
             return true;
         }

@@ -339,8 +339,8 @@ namespace DropTeamEditor
 		{
 			XmlElement child = mCurrentDocument.CreateElement("", name, "");
 			// Lowercase, to match what GetChildBool accepts.
-			string byteOpt = val ? "true" : "false";
-			XmlText childText = mCurrentDocument.CreateTextNode(byteOpt);
+			string text = val ? "true" : "false";
+			XmlText childText = mCurrentDocument.CreateTextNode(text);
 			child.AppendChild(childText);
 			parent.AppendChild(child);
 			return child;

@@ -25,14 +25,14 @@ namespace DropTeamEditor {
             mPhysicalObjectFiles.Columns.Add("Name", typeof(string));
             string[] files = Directory.GetFiles(DropTeamProcess.Instance.InstallPath + "data", "*.physicalobjectgroup");
             foreach (string file in files) {
-                string f = file;
-                int i = f.LastIndexOfAny(new char[] {'\\', '/'});
-                if (i > 0) f = f.Substring(i+1);
-                string n = GetPhysicalObjectName(f);
-                if (n != null && n != "") {
+                string filename = file;
+                int lastSlash = filename.LastIndexOfAny(new char[] {'\\', '/'});
+                if (lastSlash > 0) filename = filename.Substring(lastSlash+1);
+                string name = GetPhysicalObjectName(filename);
+                if (name != null && name != "") {
                     DataRow row = mPhysicalObjectFiles.NewRow();
-                    row["Filename"] = f;
-                    row["Name"] = n;
+                    row["Filename"] = filename;
+                    row["Name"] = name;
                     mPhysicalObjectFiles.Rows.Add(row);
                 }
             }
@@ -50,10 +50,10 @@ namespace DropTeamEditor {
                 // With no resolver, external DTDs or entities the file refers to are not fetched.
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(DropTeamProcess.Instance.InstallPath + "data\\" + filename);
-                foreach (XmlNode n in xmlDoc.DocumentElement.ChildNodes) {
-                    XmlElement e = n as XmlElement;
-                    if (e != null && e.Name == "Name") {
-                        name = GetElementText(e);
+                foreach (XmlNode node in xmlDoc.DocumentElement.ChildNodes) {
+                    XmlElement element = node as XmlElement;
+                    if (element != null && element.Name == "Name") {
+                        name = GetElementText(element);
                         break;
                     }
                 }

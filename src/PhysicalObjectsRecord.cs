@@ -104,20 +104,20 @@ namespace DropTeamEditor
 			mOriginalPositions.Clear();
 			mLoadedPositions.Clear();
 
-			foreach ( PhysicalObject o in Scenario.CurrentScenario.PhysicalObjects )
+			foreach ( PhysicalObject physicalObject in Scenario.CurrentScenario.PhysicalObjects )
 			{
 				DataRow row = mDataTable.NewRow();
-				row["Filename"] = o.Filename;
-				row["Location"] = o.Location;
-				row["PlaceOnGround"] = o.PlaceOnGround;
-				row["Facing"] = o.Facing.ToString();
-				row["Facility"] = o.Facility;
+				row["Filename"] = physicalObject.Filename;
+				row["Location"] = physicalObject.Location;
+				row["PlaceOnGround"] = physicalObject.PlaceOnGround;
+				row["Facing"] = physicalObject.Facing.ToString();
+				row["Facility"] = physicalObject.Facility;
 				// Loaded objects already exist in the game, so their first location change moves
 				// them instead of creating them.
 				row["IsNew"] = false;
-				string loaded = o.Filename + "\t" + o.Location;
+				string loaded = physicalObject.Filename + "\t" + physicalObject.Location;
 				mLoadedPositions[row] = loaded;
-				mOriginalPositions[row] = gamePositions.Contains( loaded ) ? gamePositions[ loaded ] : o.Location.ToString();
+				mOriginalPositions[row] = gamePositions.Contains( loaded ) ? gamePositions[ loaded ] : physicalObject.Location.ToString();
 
 				mDataTable.Rows.Add( row );
 			}
@@ -323,15 +323,15 @@ namespace DropTeamEditor
 
 			foreach ( DataRow row in mDataTable.Rows )
 			{
-				PhysicalObject o = new PhysicalObject();
+				PhysicalObject physicalObject = new PhysicalObject();
 
-				o.Filename = PersistentObject.ConvertDBString( row["Filename"] );
-				o.Location = PersistentObject.ConvertDBVec3( row["Location"] );
-				o.PlaceOnGround = PersistentObject.ConvertDBBool( row["PlaceOnGround"] );
-				o.Facing = PersistentObject.ConvertDBVec3( row["Facing"] );
-				o.Facility = PersistentObject.ConvertDBInt( row["Facility"] );
+				physicalObject.Filename = PersistentObject.ConvertDBString( row["Filename"] );
+				physicalObject.Location = PersistentObject.ConvertDBVec3( row["Location"] );
+				physicalObject.PlaceOnGround = PersistentObject.ConvertDBBool( row["PlaceOnGround"] );
+				physicalObject.Facing = PersistentObject.ConvertDBVec3( row["Facing"] );
+				physicalObject.Facility = PersistentObject.ConvertDBInt( row["Facility"] );
 
-				Scenario.CurrentScenario.PhysicalObjects.Add( o );
+				Scenario.CurrentScenario.PhysicalObjects.Add( physicalObject );
 			}
 
 			return true;

@@ -71,8 +71,8 @@ namespace DropTeamEditor
 			Write( rootElement, "StaticGroup", mIsStaticGroup );
 
 			// Each entry must be a string, or the loop throws InvalidCastException.
-			foreach ( string temp in mObjects )
-				Write( rootElement, "Object", temp );
+			foreach ( string objectFilename in mObjects )
+				Write( rootElement, "Object", objectFilename );
 		}
 
 		/// <summary>

@@ -586,9 +586,9 @@ namespace DropTeamEditor
 				XmlElement child = node as XmlElement;
 				if(child != null && child.Name == "TerrainType")
 				{
-					TerrainType tt = new TerrainType();
-					tt.Read(child);
-					mTerrainTypes.Add(tt);
+					TerrainType terrainType = new TerrainType();
+					terrainType.Read(child);
+					mTerrainTypes.Add(terrainType);
 				}
 			}
 			
@@ -775,8 +775,8 @@ namespace DropTeamEditor
 			Write(terrain, "RedMaskFilename", mRedMaskDetailTextureFilename);
 			Write(terrain, "GreenMaskFilename", mGreenMaskDetailTextureFilename);
 			Write(terrain, "BlueMaskFilename", mBlueMaskDetailTextureFilename);
-			foreach(TerrainType tt in mTerrainTypes)
-				tt.Write(terrain);
+			foreach(TerrainType terrainType in mTerrainTypes)
+				terrainType.Write(terrain);
 			
 			// Ambient sounds
 			if(mAmbientSounds.Count > 0)

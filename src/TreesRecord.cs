@@ -106,12 +106,12 @@ namespace DropTeamEditor
             // These relation names must equal the RelationName of the grid level nodes,
             // "GroveLocations" and "TreeTypes". Renaming either side leaves that detail view
             // without data. A relation can only be made once its tables are in the DataSet.
-            DataRelation commentsRelation = new DataRelation( "GroveLocations", this.mTreesTable.Columns[ "ID"], this.mLocationsTable.Columns[ "TreesID"]);
+            DataRelation locationsRelation = new DataRelation( "GroveLocations", this.mTreesTable.Columns[ "ID"], this.mLocationsTable.Columns[ "TreesID"]);
             DataRelation typesRelation = new DataRelation( "TreeTypes", this.mTreesTable.Columns[ "ID"], this.mTypesTable.Columns[ "TreesID"]);
             // The relations are added only after loading. Adding them puts a unique key on ID and
             // a foreign key on TreesID. The loaded rows satisfy both, because each child copies
             // its own parent's ID.
-            dataSet.Relations.Add( commentsRelation );
+            dataSet.Relations.Add( locationsRelation );
             dataSet.Relations.Add( typesRelation );
             this.gridControl1.DataSource = dataSet;
             this.gridControl1.DataMember = "Trees";

@@ -149,8 +149,8 @@ namespace DropTeamEditor
 		{
 			bool found = false;
 
-			for (int ii = 0; ii < 1024 && found == false; ii++)
-				if ( Math.Pow(2, ii) + 1 == number)
+			for (int exponent = 0; exponent < 1024 && found == false; exponent++)
+				if ( Math.Pow(2, exponent) + 1 == number)
 					found = true;
 
 			return found;
