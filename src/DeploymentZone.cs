@@ -27,8 +27,8 @@ namespace DropTeamEditor
 			XmlElement child = CreateElement(parent, "DeploymentZone");
 			// Written as a float so that the GetChildFloat call in Read can parse it.
 			Write(child, "TeamID", (float)mTeamID);
-			Write(child, "MinPosition", (object)mMin);
-			Write(child, "MaxPosition", (object)mMax);
+			Write(child, "MinPosition", mMin);
+			Write(child, "MaxPosition", mMax);
 		}
 
 		public int TeamID

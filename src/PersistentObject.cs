@@ -275,8 +275,7 @@ namespace DropTeamEditor
 		protected static Vec3 GetVec3Value(XmlElement element)
 		{
 			string text = element.ChildNodes[0].Value.ToString().Trim();
-			Vec3 ret = Vec3.Parse(text);
-			return ret;
+			return Vec3.Parse(text);
 		}
 
 		/// <summary>
@@ -473,9 +472,7 @@ namespace DropTeamEditor
 
 		public static Vec3 ConvertDBVec3(object dbValue)
 		{
-			string tmp = ConvertDBString(dbValue); 
-			Vec3 ret = Vec3.Parse(tmp);
-			return ret;
+			return Vec3.Parse(ConvertDBString(dbValue));
 		}
 	}
 }

@@ -50,8 +50,7 @@ namespace DropTeamEditor
 				XmlElement element = node as XmlElement;
 				if ( element != null && element.Name == "Object" )
 				{
-					string temp = GetElementText( element );
-					mObjects.Add( temp );
+					mObjects.Add( GetElementText( element ) );
 				}
 			}
 		}

@@ -38,7 +38,7 @@ namespace DropTeamEditor
 			XmlElement element = CreateElement(parent, "Trees");
 			Write(element, "UseDetailTexture", mUseDetailTexture);
 			foreach(Vec3 location in mGroveLocations)
-				Write(element, "GroveLocation", (object)location);
+				Write(element, "GroveLocation", location);
 			foreach(string type in mTreeTypes)
 				Write(element, "TreeType", type);
 		}

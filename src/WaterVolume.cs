@@ -76,9 +76,7 @@ namespace DropTeamEditor
 				Write(element, "Amplitude",		this.mAmplitude);
 				
 				Write(element, "Elevation",		this.mElevation);
-				// The cast to object makes overload resolution pick the object-typed Write for the
-				// Vec3.
-				Write(element, "Color",			(object)this.mColor);
+				Write(element, "Color",			this.mColor);
 
 				Write(element, "Alpha",			this.mAlpha);
 				
