@@ -16,18 +16,18 @@ namespace DropTeamEditor
 
 		public override void Read(XmlElement rootElement) 
 		{
-			foreach( XmlNode n in rootElement.ChildNodes )
+			foreach( XmlNode node in rootElement.ChildNodes )
 			{
-				XmlElement element = n as XmlElement;
+				XmlElement element = node as XmlElement;
 
 				// Children that are not elements, or not named Item, are skipped. Items are
 				// appended in document order.
 				if( element != null && element.Name == "Item" )
 				{
-					InventoryItem i = new InventoryItem();
-					i.Read(element);
+					InventoryItem item = new InventoryItem();
+					item.Read(element);
 
-					mItems.Add(i);
+					mItems.Add(item);
 				}
 			}
 		}		
@@ -39,8 +39,8 @@ namespace DropTeamEditor
 			{
 				XmlElement element = CreateElement(parent, "Inventory");
 
-				foreach( InventoryItem i in mItems )
-					i.Write(element);
+				foreach( InventoryItem item in mItems )
+					item.Write(element);
 			}
 		}
 

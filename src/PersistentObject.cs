@@ -52,30 +52,30 @@ namespace DropTeamEditor
 						string friendlyName = info.Name;
 
 						object[] attributes = info.GetCustomAttributes(true);
-						foreach(object atr in attributes)
+						foreach(object attribute in attributes)
 						{
-							if(atr is Filename)
+							if(attribute is Filename)
 							{
-								isFilename = ((Filename)atr).IsFilename;
+								isFilename = ((Filename)attribute).IsFilename;
 							}
-							else if(atr is Required)
+							else if(attribute is Required)
 							{
-								isRequired = ((Required)atr).IsRequired;
+								isRequired = ((Required)attribute).IsRequired;
 							}
-							else if(atr is FriendlyName)
+							else if(attribute is FriendlyName)
 							{
-								friendlyName = ((FriendlyName)atr).Name;
+								friendlyName = ((FriendlyName)attribute).Name;
 							}
 						}
 
-						object obj = info.GetValue(this, null);
+						object value = info.GetValue(this, null);
 
 						bool isIncomplete  = false; // gets set true if this object != complete for whatever reason
 						if(isRequired)
 						{
 							// For int and float, zero counts as blank, so a required numeric
 							// property can never be 0.
-							if(obj == null || (obj is string && ((string)obj).Length == 0) || (obj is ArrayList && ((ArrayList)obj).Count == 0) || (obj is float && (float)obj == 0) || (obj is int && (int)obj == 0))
+							if(value == null || (value is string && ((string)value).Length == 0) || (value is ArrayList && ((ArrayList)value).Count == 0) || (value is float && (float)value == 0) || (value is int && (int)value == 0))
 							{
 								missingItems += "> " + friendlyName + " is blank; it must be specified\r\n";
 								isIncomplete = true;
@@ -98,15 +98,15 @@ namespace DropTeamEditor
 
 						// Lists are walked whether or not they are required. Only PersistentObject
 						// items are checked.
-						if(obj is ArrayList)
+						if(value is ArrayList)
 						{
-							ArrayList list = (ArrayList)obj;
+							ArrayList list = (ArrayList)value;
 							foreach(object item in list)
 							{
 								if(item is PersistentObject)
 								{
-									PersistentObject persObj = (PersistentObject)item;
-									persObj.CheckComplete(ref missingItems);
+									PersistentObject persistentObject = (PersistentObject)item;
+									persistentObject.CheckComplete(ref missingItems);
 								}
 							}
 						}

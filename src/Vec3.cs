@@ -55,9 +55,9 @@ namespace DropTeamEditor
                 {
                     try
                     {
-                        float value = float.Parse( components[ 0 ] );
-                        value = float.Parse( components[ 1 ] );
-                        value = float.Parse( components[ 2 ] );
+                        float.Parse( components[ 0 ] );
+                        float.Parse( components[ 1 ] );
+                        float.Parse( components[ 2 ] );
                         result = true;
                     }
                     catch( Exception )
