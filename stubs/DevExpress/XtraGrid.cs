@@ -347,6 +347,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			mGrid.CellContentClick += new DataGridViewCellEventHandler(HandleCellContentClick);
 			mGrid.CurrentCellChanged += new EventHandler(HandleCurrentCellChanged);
 			mGrid.DataError += new DataGridViewDataErrorEventHandler(HandleDataError);
+			mGrid.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(HandleEditingControlShowing);
 			mGrid.KeyUp += new KeyEventHandler(HandleKeyUp);
 			mGrid.Leave += new EventHandler(HandleLeave);
 		}
@@ -656,6 +657,28 @@ namespace DevExpress.XtraGrid.Views.Grid
 			ValidatingEditor(this, args);
 			e.Cancel = !args.Valid;
 			mGrid.Rows[e.RowIndex].ErrorText = args.Valid ? "" : args.ErrorText;
+		}
+
+		/// <summary>
+		/// The editing control is reused, so its Escape handler is hooked once.
+		/// </summary>
+		private void HandleEditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+		{
+			e.Control.PreviewKeyDown -= new PreviewKeyDownEventHandler(HandleEditorPreviewKeyDown);
+			e.Control.PreviewKeyDown += new PreviewKeyDownEventHandler(HandleEditorPreviewKeyDown);
+		}
+
+		/// <summary>
+		/// Escape cancels the edit and drops the row's error mark. Mono's DataGridView takes the
+		/// editing control away with the focus and gives it to no other control, so the grid takes
+		/// it back once the editor is gone.
+		/// </summary>
+		private void HandleEditorPreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+		{
+			if(e.KeyCode != Keys.Escape)
+				return;
+			mGrid.Rows[mGrid.CurrentCellAddress.Y].ErrorText = "";
+			mGrid.BeginInvoke(new MethodInvoker(delegate { mGrid.Focus(); }));
 		}
 
 		/// <summary>
